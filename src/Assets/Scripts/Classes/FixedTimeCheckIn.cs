@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+
+
+public class FixedTimeCheckIn
+{
+    public System.DateTime lastCheckIn;
+    public float secondsToCheckIn = 1f;
+
+    public FixedTimeCheckIn() {
+        lastCheckIn = System.DateTime.UtcNow;
+    }
+
+    public bool ShouldCheckIn() {
+        return (DateTime.UtcNow - lastCheckIn).Seconds > secondsToCheckIn;
+    }
+
+    public void Reset() {
+        lastCheckIn = System.DateTime.UtcNow;
+    }
+}
