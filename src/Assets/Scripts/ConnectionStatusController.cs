@@ -73,7 +73,7 @@ public class ConnectionStatusController : MonoBehaviour
     }
 
     void Reconnect(){
-
+        NetworkManager.singleton.StartClient();
     }
 
     void UpdateStatusText(){

@@ -39,6 +39,8 @@ public class DatabaseAccessor : NetworkBehaviour
 
     public SessionSettings qSet = new SessionSettings();
 
+    public string questionSetURL = @"https://questions-db.example/questionSet.json";
+
     FixedTimeCheckIn fixedCheckIn = new FixedTimeCheckIn();
 
     #endregion
@@ -169,7 +171,7 @@ public class DatabaseAccessor : NetworkBehaviour
 
     public async void GetQuestionSet()
     {
-        StartCoroutine(GetRequest(@"https://questions-db.example/questionSet.json", SetQuestionSet));
+        StartCoroutine(GetRequest(questionSetURL, SetQuestionSet));
     }
 
     #endregion

@@ -397,3 +397,10 @@ public class GroupCursorController : MonoBehaviour
         return cursorPointerEventData;
     }
 }
+
+public enum GroupCursorMode
+{
+    regular,
+    gantry,
+    cursor
+}

@@ -306,3 +306,9 @@ public class ListElement : MonoBehaviour
 		UpdateColor();
 	}
 }
+
+public enum ElementState
+{
+	noError,
+	error
+}

@@ -65,3 +65,9 @@ public class QuestionSettings
 	public int timeLimit = 90;
 	public string iFrameURL = "";
 }
+
+public enum RankingType
+{
+	top,
+	scaled
+}

@@ -23,3 +23,18 @@ public class SessionSettings
 	[Header("Information Capture Settings")]
 	public bool captureIP = true;
 }
+
+public enum FollowUpQuestionType
+{
+	none,
+	top,
+	topBot,
+	scaledRanking
+}
+
+public enum AggregationMechanism
+{
+	probabilistic,
+	hyperswarm,
+	bootstrapping
+}

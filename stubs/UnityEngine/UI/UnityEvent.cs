@@ -1,0 +1,70 @@
+// Stand-in for UnityEngine.Events (UnityEvent, UnityEvent<T0>, UnityAction) of the Unity engine. Not Unity: a plain
+// stand-in that keeps the listeners added at run time and calls them in order. It has no persistent (inspector)
+// listeners; like Unity's, listeners added at run time are not copied by Instantiate.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class UnityEvent
+    {
+        [NonSerialized]
+        List<UnityAction> calls;
+
+        public void AddListener(UnityAction call)
+        {
+            (calls ??= new List<UnityAction>()).Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            calls?.Remove(call);
+        }
+
+        public void Invoke()
+        {
+            if (calls == null)
+            {
+                return;
+            }
+            foreach (UnityAction call in calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        [NonSerialized]
+        List<UnityAction<T0>> calls;
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            (calls ??= new List<UnityAction<T0>>()).Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            calls?.Remove(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            if (calls == null)
+            {
+                return;
+            }
+            foreach (UnityAction<T0> call in calls.ToArray())
+            {
+                call(arg0);
+            }
+        }
+    }
+}
