@@ -112,15 +112,26 @@ public static class Host
                 else if (words[0] != "" && !command(line.Trim())) { Console.WriteLine($"> unknown command: {line}"); }
             }
             else if (lines.IsCompleted) { return; }
-            long ahead = (long)((frame + 1) * EngineLoop.FrameSeconds * 1000) - clock.ElapsedMilliseconds;
-            if (ahead > 0) { Thread.Sleep((int)ahead); }
+            Pace(clock, frame);
         }
+    }
+
+    /// <summary>Keeps frame number <paramref name="frame"/> from ending before its time.</summary>
+    static void Pace(Stopwatch clock, long frame)
+    {
+        long ahead = (long)((frame + 1) * EngineLoop.FrameSeconds * 1000) - clock.ElapsedMilliseconds;
+        if (ahead > 0) { Thread.Sleep((int)ahead); }
     }
 
     /// <summary>The server comes up and runs for a second before anything connects.</summary>
     public static void StartServer(NetworkManager manager)
     {
         manager.StartServer();
-        EngineLoop.Run(60);
+        var clock = Stopwatch.StartNew();
+        for (int frame = 0; frame < 60; frame++)
+        {
+            EngineLoop.Step();
+            Pace(clock, frame);
+        }
     }
 }

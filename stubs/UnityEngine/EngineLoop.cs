@@ -39,7 +39,9 @@ namespace UnityEngine
             {
                 try { Assembly.Load(name); } catch (Exception) { }
             }
+            var stubs = typeof(EngineLoop).Assembly;
             var methods = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a == stubs || a.GetReferencedAssemblies().Any(n => n.Name == stubs.GetName().Name))
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null);
