@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Mirror;
 using UnityEngine;
@@ -27,13 +28,9 @@ public static class Host
         return address.Contains("://") ? address : new Uri(Path.GetFullPath(address)).AbsoluteUri;
     }
 
-    static string RepoRoot()
+    static string RepoRoot([CallerFilePath] string hostSource = "")
     {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            if (Directory.Exists(Path.Combine(dir.FullName, "src", "Assets"))) { return dir.FullName; }
-        }
-        return Directory.GetCurrentDirectory();
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(hostSource), ".."));
     }
 
     /// <summary>Starts the engine afresh and registers the prefabs the server side loads by name.</summary>

@@ -27,6 +27,12 @@ public static class Program
             case "tester":
                 TesterScene.Build(options).Run(int.Parse(Host.Option(options, "frames", "900")));
                 return 0;
+            case "moderator":
+                Host.Interactive(ModeratorScene.Build(options).Command);
+                return 0;
+            case "uploader":
+                UploaderScene.Build(positional.Count > 0 ? positional[0] : null, options).Run();
+                return 0;
             default:
                 Console.Error.WriteLine($"unknown scene: {args[0]}");
                 return 2;

@@ -12,7 +12,7 @@ public class FixedTimeCheckIn
     }
 
     public bool ShouldCheckIn() {
-        return (DateTime.UtcNow - lastCheckIn).Seconds > secondsToCheckIn;
+        return (DateTime.UtcNow - lastCheckIn).TotalSeconds > secondsToCheckIn;
     }
 
     public void Reset() {
