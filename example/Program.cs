@@ -30,6 +30,9 @@ public static class Program
             case "moderator":
                 Host.Interactive(ModeratorScene.Build(options).Command);
                 return 0;
+            case "participant":
+                Host.Interactive(ParticipantScene.Build(options).Command);
+                return 0;
             case "uploader":
                 UploaderScene.Build(positional.Count > 0 ? positional[0] : null, options).Run();
                 return 0;

@@ -11,6 +11,7 @@ public class FlipChartController : MonoBehaviour
     public Question currentQuestion;
     System.Collections.Generic.List<string> userResponsesToLastRound;
     System.Collections.Generic.List<string> newPageOrder;
+    int newPageOrderPage = -1;
     [SerializeField]
     private int currentPage = -1;
 
@@ -182,6 +183,7 @@ public class FlipChartController : MonoBehaviour
         else if (gameState.pageRounds[currentPage + 1] <= 0)
         {
             //game is not finished but the next page is not a round
+            newPageOrder = GetPageOrder(currentPage + 1);
             LoadNextPage(currentPage + 1);
             Debug.Log("Next screen");
         }
@@ -355,6 +357,7 @@ public class FlipChartController : MonoBehaviour
         waitScreen.SetActive(true, gameState);
         int numResponsesToCurrentPage = gameState.GetNumResponsesToPage(gameState.activePageID + 1); 
         waitScreen.UpdateWaitScreenText(gameState.minResponsesToNextRound - numResponsesToCurrentPage, gameState.minResponsesToNextRound); 
+        if (newPageOrderPage == currentPage + 1) { SetNewPageOrder(newPageOrder, newPageOrderPage); }
     }
 
     private void LoadEndScreen()
@@ -492,11 +495,12 @@ public class FlipChartController : MonoBehaviour
     {
         CheckReceivedOrder(newOrder, page);
         newPageOrder = newOrder;
+        newPageOrderPage = page;
         SetAnimatorVariables(page);
         
         animator.SetBool("Waiting For Responses", false);
         
-        if (gameState.pageRounds[page] > 0)
+        if (gameState.pageRounds[page] > 0 && waitScreen.gameObject.activeSelf)
         {
             LoadNextPage(page);
         }
