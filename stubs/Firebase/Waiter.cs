@@ -2,7 +2,6 @@
 // Until(condition) completes once the condition holds, checking it once per frame: the engine's main-thread
 // SynchronizationContext runs the continuation after Task.Yield in the next frame.
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Tamarin.Common
@@ -13,15 +12,7 @@ namespace Tamarin.Common
         {
             while (!condition())
             {
-                if (SynchronizationContext.Current != null)
-                {
-                    await Task.Yield();
-                }
-                else
-                {
-                    // No frame loop on this thread: poll on a short timer instead of spinning
-                    await Task.Delay(10);
-                }
+                await Task.Yield();
             }
         }
     }

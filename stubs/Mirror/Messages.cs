@@ -17,9 +17,7 @@ namespace Mirror
 
     public enum SceneOperation : byte
     {
-        Normal,
-        LoadAdditive,
-        UnloadAdditive
+        Normal
     }
 
     public struct SceneMessage : NetworkMessage
@@ -104,7 +102,4 @@ namespace Mirror
 
     [AttributeUsage(AttributeTargets.Method)]
     public class TargetRpcAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ClientRpcAttribute : Attribute { }
 }

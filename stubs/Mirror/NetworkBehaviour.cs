@@ -71,28 +71,21 @@ namespace Mirror
         }
 
         public bool isServer { get { return netIdentity != null && netIdentity.isServer; } }
-        public bool isClient { get { return netIdentity != null && netIdentity.isClient; } }
         public bool isLocalPlayer { get { return netIdentity != null && netIdentity.isLocalPlayer; } }
         public uint netId { get { return netIdentity != null ? netIdentity.netId : 0u; } }
-        public NetworkConnectionToClient connectionToClient { get { return netIdentity != null ? netIdentity.connectionToClient : null; } }
 
         /// <summary>This component's place among its object's NetworkBehaviours.</summary>
         public int ComponentIndex { get { return Array.IndexOf(netIdentity.NetworkBehaviours, this); } }
-
-        public virtual void OnStartServer() { }
-
-        public virtual void OnStartClient() { }
 
         public virtual void OnStartLocalPlayer() { }
     }
 
     /// <summary>A list that Mirror would keep equal on server and clients; here both share it.</summary>
-    public class SyncList<T> : IList<T>
+    public class SyncList<T> : IEnumerable<T>
     {
         readonly List<T> objects = new List<T>();
 
         public int Count { get { return objects.Count; } }
-        public bool IsReadOnly { get { return false; } }
 
         public T this[int index]
         {
@@ -102,12 +95,6 @@ namespace Mirror
 
         public void Add(T item) { objects.Add(item); }
         public void Clear() { objects.Clear(); }
-        public bool Contains(T item) { return objects.Contains(item); }
-        public void CopyTo(T[] array, int arrayIndex) { objects.CopyTo(array, arrayIndex); }
-        public int IndexOf(T item) { return objects.IndexOf(item); }
-        public void Insert(int index, T item) { objects.Insert(index, item); }
-        public bool Remove(T item) { return objects.Remove(item); }
-        public void RemoveAt(int index) { objects.RemoveAt(index); }
         public IEnumerator<T> GetEnumerator() { return objects.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

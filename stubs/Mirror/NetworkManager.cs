@@ -11,26 +11,15 @@ namespace Mirror
         public static NetworkManager singleton { get; internal set; }
 
         public string networkAddress = "localhost";
-        public int maxConnections = 100;
         public GameObject playerPrefab;
-        public bool autoCreatePlayer = true;
-
-        public bool isNetworkActive { get { return NetworkServer.active || NetworkClient.active; } }
 
         #region Unity messages
         public virtual void OnValidate() { }
 
         public virtual void Awake()
         {
-            if (singleton != null && singleton != this)
-            {
-                Debug.LogWarning("Multiple NetworkManagers detected in the scene. Only one NetworkManager can exist at a time. The duplicate NetworkManager will be destroyed.");
-                Destroy(gameObject);
-                return;
-            }
             singleton = this;
             DontDestroyOnLoad(gameObject);
-            NetworkLoop.Hook();
         }
 
         public virtual void Start() { }
@@ -53,7 +42,7 @@ namespace Mirror
                 Debug.LogWarning("Server already started.");
                 return;
             }
-            NetworkServer.Listen(maxConnections);
+            NetworkServer.Listen();
             OnStartServer();
         }
 
@@ -66,13 +55,6 @@ namespace Mirror
             }
             NetworkClient.Connect(networkAddress);
             OnStartClient();
-        }
-
-        public void StartHost()
-        {
-            StartServer();
-            OnStartHost();
-            StartClient();
         }
 
         public void StopServer()
@@ -134,7 +116,7 @@ namespace Mirror
             {
                 NetworkClient.Ready();
             }
-            if (autoCreatePlayer && NetworkClient.connection.identity == null)
+            if (NetworkClient.connection.identity == null)
             {
                 NetworkClient.AddPlayer();
             }
@@ -170,14 +152,8 @@ namespace Mirror
         #region Client callbacks
         public virtual void OnClientConnect()
         {
-            if (!NetworkClient.ready)
-            {
-                NetworkClient.Ready();
-            }
-            if (autoCreatePlayer)
-            {
-                NetworkClient.AddPlayer();
-            }
+            NetworkClient.Ready();
+            NetworkClient.AddPlayer();
         }
 
         public virtual void OnClientDisconnect() { }

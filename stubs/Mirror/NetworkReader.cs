@@ -2,7 +2,6 @@
 // Not the real library: reads back, in the same order, what the NetworkWriter stand-in wrote.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -28,17 +27,10 @@ namespace Mirror
             buffer = segment;
         }
 
-        public int Remaining { get { return buffer.Count - position; } }
-
         /// <summary>Reads a value with the reader registered for its type.</summary>
         public T Read<T>()
         {
-            Func<NetworkReader, T> read = Reader<T>.read;
-            if (read == null)
-            {
-                throw new InvalidOperationException($"No reader found for {typeof(T)}. GeneratedNetworkCode.InitReadWriters has not run (EngineLoop.Initialize runs it).");
-            }
-            return read(this);
+            return Reader<T>.read(this);
         }
 
         internal T ReadBlittable<T>() where T : unmanaged
@@ -48,10 +40,6 @@ namespace Mirror
 
         internal ReadOnlySpan<byte> Take(int count)
         {
-            if (count < 0 || count > Remaining)
-            {
-                throw new EndOfStreamException($"NetworkReader: cannot read {count} bytes, {Remaining} remain.");
-            }
             ReadOnlySpan<byte> span = buffer.AsSpan(position, count);
             position += count;
             return span;

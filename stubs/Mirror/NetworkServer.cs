@@ -11,15 +11,14 @@ namespace Mirror
     public abstract class NetworkConnection
     {
         public readonly int connectionId;
-        public readonly string address;
+        public readonly string address = "localhost";
         public bool isReady;
         public NetworkIdentity identity { get; internal set; }
         public readonly HashSet<NetworkIdentity> clientOwnedObjects = new HashSet<NetworkIdentity>();
 
-        protected NetworkConnection(int networkConnectionId, string address)
+        protected NetworkConnection(int networkConnectionId)
         {
             connectionId = networkConnectionId;
-            this.address = address;
         }
 
         public override string ToString() { return $"connection({connectionId})"; }
@@ -28,21 +27,18 @@ namespace Mirror
     /// <summary>The server's end of a client's connection.</summary>
     public class NetworkConnectionToClient : NetworkConnection
     {
-        public NetworkConnectionToClient(int networkConnectionId, string clientAddress = "localhost")
-            : base(networkConnectionId, clientAddress) { }
+        public NetworkConnectionToClient(int networkConnectionId) : base(networkConnectionId) { }
     }
 
     /// <summary>The client's end of its connection to the server.</summary>
     public class NetworkConnectionToServer : NetworkConnection
     {
-        public NetworkConnectionToServer() : base(0, "localhost") { }
+        public NetworkConnectionToServer() : base(0) { }
     }
 
     /// <summary>Message ids: a stable hash of the message type's full name, as Mirror makes them.</summary>
     internal static class NetworkMessages
     {
-        internal static readonly Dictionary<ushort, Type> lookup = new Dictionary<ushort, Type>();
-
         internal static ushort GetId<T>()
         {
             int hash = 23;
@@ -50,9 +46,7 @@ namespace Mirror
             {
                 hash = unchecked(hash * 31 + c);
             }
-            ushort id = unchecked((ushort)hash);
-            lookup[id] = typeof(T);
-            return id;
+            return unchecked((ushort)hash);
         }
 
         internal static byte[] Pack<T>(T message) where T : struct, NetworkMessage
@@ -68,11 +62,9 @@ namespace Mirror
     internal static class NetworkLoop
     {
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
-        internal static void Hook()
+        static void Hook()
         {
-            EngineLoop.EarlyUpdate -= NetworkEarlyUpdate;
             EngineLoop.EarlyUpdate += NetworkEarlyUpdate;
-            EngineLoop.Resetting -= ResetStatics;
             EngineLoop.Resetting += ResetStatics;
         }
 
@@ -98,66 +90,27 @@ namespace Mirror
         // What clients sent, for the next frame; a null packet is a disconnect.
         static readonly Queue<(NetworkConnectionToClient conn, byte[] packet)> incoming = new Queue<(NetworkConnectionToClient, byte[])>();
         static uint nextNetworkId = 1;
-        static int maxConnections;
 
         public static bool active { get; private set; }
         public static readonly Dictionary<int, NetworkConnectionToClient> connections = new Dictionary<int, NetworkConnectionToClient>();
         public static readonly Dictionary<uint, NetworkIdentity> spawned = new Dictionary<uint, NetworkIdentity>();
 
-        public static void Listen(int maxConns)
+        public static void Listen()
         {
-            NetworkLoop.Hook();
-            maxConnections = maxConns;
-            if (!active)
-            {
-                active = true;
-                RegisterHandler<ReadyMessage>(OnReadyMessage);
-                RegisterHandler<AddPlayerMessage>(OnAddPlayerMessage);
-            }
+            active = true;
+            RegisterHandler<ReadyMessage>(OnReadyMessage);
+            RegisterHandler<AddPlayerMessage>(OnAddPlayerMessage);
         }
 
         public static void RegisterHandler<T>(Action<NetworkConnection, T> handler, bool requireAuthentication = true)
             where T : struct, NetworkMessage
         {
-            ushort id = NetworkMessages.GetId<T>();
-            if (handlers.ContainsKey(id))
-            {
-                Debug.LogWarning($"NetworkServer.RegisterHandler replacing handler for {typeof(T).FullName}, id={id}.");
-            }
-            handlers[id] = (conn, reader) =>
-            {
-                T message;
-                try
-                {
-                    message = reader.Read<T>();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError($"NetworkServer: could not read {typeof(T).Name} from {conn}: {e}");
-                    return;
-                }
-                handler(conn, message);
-            };
+            handlers[NetworkMessages.GetId<T>()] = (conn, reader) => handler(conn, reader.Read<T>());
         }
 
         public static void Spawn(GameObject obj, NetworkConnection ownerConnection = null)
         {
-            if (!active)
-            {
-                Debug.LogError($"SpawnObject for {obj}, NetworkServer is not active. Cannot spawn objects without an active server.");
-                return;
-            }
             NetworkIdentity identity = obj.GetComponent<NetworkIdentity>();
-            if (identity == null)
-            {
-                Debug.LogError($"SpawnObject {obj} has no NetworkIdentity. Please add a NetworkIdentity to {obj}");
-                return;
-            }
-            if (identity.netId != 0)
-            {
-                Debug.LogWarning($"{obj} with netId={identity.netId} was already spawned.");
-                return;
-            }
             identity.netId = nextNetworkId++;
             identity.isServer = true;
             spawned[identity.netId] = identity;
@@ -166,7 +119,6 @@ namespace Mirror
                 identity.connectionToClient = ownerConnection as NetworkConnectionToClient;
                 ownerConnection.clientOwnedObjects.Add(identity);
             }
-            Notify(identity, b => b.OnStartServer());
             if (NetworkClient.peer != null && NetworkClient.peer.isReady)
             {
                 SpawnForLocalClient(identity);
@@ -174,23 +126,11 @@ namespace Mirror
         }
 
         /// <summary>Spawns the player object of a connection; its owner is the client of this process, whose local player it is.</summary>
-        public static bool AddPlayerForConnection(NetworkConnection conn, GameObject player)
+        public static void AddPlayerForConnection(NetworkConnection conn, GameObject player)
         {
-            NetworkIdentity identity = player.GetComponent<NetworkIdentity>();
-            if (identity == null)
-            {
-                Debug.LogWarning($"AddPlayer: player GameObject has no NetworkIdentity. Please add a NetworkIdentity to {player}");
-                return false;
-            }
-            if (conn.identity != null)
-            {
-                Debug.Log("AddPlayer: player object already exists");
-                return false;
-            }
-            conn.identity = identity;
+            conn.identity = player.GetComponent<NetworkIdentity>();
             SetClientReady(conn);
             Spawn(player, conn);
-            return true;
         }
 
         /// <summary>Marks the connection ready; the client of this process then sees every spawned object.</summary>
@@ -261,18 +201,15 @@ namespace Mirror
             incoming.Enqueue((from, packet));
         }
 
-        /// <summary>A client of this process connects; false when no server runs or it is full.</summary>
+        /// <summary>A client of this process connects; false when no server runs.</summary>
         internal static bool Connect(NetworkConnectionToClient conn)
         {
-            if (!active || connections.Count >= maxConnections || connections.ContainsKey(conn.connectionId))
+            if (!active || connections.ContainsKey(conn.connectionId))
             {
                 return false;
             }
             connections[conn.connectionId] = conn;
-            if (NetworkManager.singleton != null)
-            {
-                NetworkManager.singleton.OnServerConnect(conn);
-            }
+            NetworkManager.singleton.OnServerConnect(conn);
             return true;
         }
 
@@ -295,8 +232,7 @@ namespace Mirror
                 ushort id = reader.ReadUShort();
                 if (!handlers.TryGetValue(id, out Action<NetworkConnectionToClient, NetworkReader> handler))
                 {
-                    string name = NetworkMessages.lookup.TryGetValue(id, out Type type) ? type.FullName : "?";
-                    Debug.LogWarning($"Unknown message id: {id} ({name}) for connection: {conn}. This can happen if no handler was registered for this message.");
+                    Debug.LogWarning($"Unknown message id: {id} for connection: {conn}. This can happen if no handler was registered for this message.");
                     continue;
                 }
                 try
@@ -314,50 +250,20 @@ namespace Mirror
         {
             connections.Remove(conn.connectionId);
             conn.isReady = false;
-            if (NetworkManager.singleton != null)
-            {
-                NetworkManager.singleton.OnServerDisconnect(conn);
-            }
-            else
-            {
-                DestroyPlayerForConnection(conn);
-            }
+            NetworkManager.singleton.OnServerDisconnect(conn);
         }
 
         static void OnReadyMessage(NetworkConnection conn, ReadyMessage message)
         {
-            if (NetworkManager.singleton != null)
-            {
-                NetworkManager.singleton.OnServerReady(conn);
-            }
-            else
-            {
-                SetClientReady(conn);
-            }
+            NetworkManager.singleton.OnServerReady(conn);
         }
 
         static void OnAddPlayerMessage(NetworkConnection conn, AddPlayerMessage message)
         {
-            NetworkManager manager = NetworkManager.singleton;
-            if (manager == null)
-            {
-                Debug.LogWarning("AddPlayerMessage received, but there is no NetworkManager to add the player.");
-            }
-            else if (manager.autoCreatePlayer && manager.playerPrefab == null)
-            {
-                Debug.LogError("The PlayerPrefab is empty on the NetworkManager. Please setup a PlayerPrefab object.");
-            }
-            else if (conn.identity != null)
-            {
-                Debug.LogError("There is already a player for this connection.");
-            }
-            else
-            {
-                manager.OnServerAddPlayer(conn);
-            }
+            NetworkManager.singleton.OnServerAddPlayer(conn);
         }
 
-        // The client of this process sees a spawned object: host mode's OnStartClient, and OnStartLocalPlayer for its player.
+        // The client of this process sees a spawned object; for its own player, OnStartLocalPlayer runs.
         static void SpawnForLocalClient(NetworkIdentity identity)
         {
             if (identity == null || identity.isClient)
@@ -366,27 +272,18 @@ namespace Mirror
             }
             identity.isClient = true;
             NetworkClient.spawned[identity.netId] = identity;
-            bool isLocalPlayer = identity.connectionToClient != null && identity.connectionToClient == NetworkClient.peer;
-            if (isLocalPlayer)
+            if (identity.connectionToClient == null || identity.connectionToClient != NetworkClient.peer)
             {
-                identity.isLocalPlayer = true;
-                NetworkClient.connection.identity = identity;
+                return;
             }
-            Notify(identity, b => b.OnStartClient());
-            if (isLocalPlayer)
-            {
-                Notify(identity, b => b.OnStartLocalPlayer());
-            }
-        }
-
-        // As in Mirror, an exception in one component's callback is logged and the others still run.
-        static void Notify(NetworkIdentity identity, Action<NetworkBehaviour> callback)
-        {
+            identity.isLocalPlayer = true;
+            NetworkClient.connection.identity = identity;
+            // As in Mirror, an exception in one component's callback is logged and the others still run.
             foreach (NetworkBehaviour behaviour in identity.NetworkBehaviours)
             {
                 try
                 {
-                    callback(behaviour);
+                    behaviour.OnStartLocalPlayer();
                 }
                 catch (Exception e)
                 {
@@ -411,12 +308,6 @@ namespace Mirror
         /// <summary>Connects to the server of this process at the next frame (the address is not used).</summary>
         public static void Connect(string address)
         {
-            if (active)
-            {
-                Debug.LogWarning("NetworkClient is already connecting or connected.");
-                return;
-            }
-            NetworkLoop.Hook();
             isConnecting = true;
         }
 
@@ -430,52 +321,21 @@ namespace Mirror
             NetworkServer.Send(peer, NetworkMessages.Pack(message));
         }
 
-        public static bool Ready()
+        public static void Ready()
         {
-            if (ready)
-            {
-                Debug.LogError("NetworkClient is already ready. It shouldn't be called twice.");
-                return false;
-            }
-            if (connection == null)
-            {
-                Debug.LogError("Ready() called with invalid connection object: conn=null");
-                return false;
-            }
             ready = true;
             connection.isReady = true;
             Send(new ReadyMessage());
-            return true;
         }
 
-        public static bool AddPlayer()
+        public static void AddPlayer()
         {
-            if (connection == null)
-            {
-                Debug.LogError("AddPlayer requires a valid NetworkClient.connection.");
-                return false;
-            }
-            if (!ready)
-            {
-                Debug.LogError("AddPlayer requires a ready NetworkClient.");
-                return false;
-            }
-            if (connection.identity != null)
-            {
-                Debug.LogError("NetworkClient.AddPlayer: a PlayerController was already added. Did you call AddPlayer twice?");
-                return false;
-            }
             Send(new AddPlayerMessage());
-            return true;
         }
 
         /// <summary>Disconnects now; the server notices at the next frame.</summary>
         public static void Disconnect()
         {
-            if (!active)
-            {
-                return;
-            }
             if (isConnected)
             {
                 NetworkServer.Send(peer, null);
@@ -489,15 +349,7 @@ namespace Mirror
                 }
             }
             ResetStatics();
-            if (NetworkManager.singleton != null)
-            {
-                NetworkManager.singleton.OnClientDisconnect();
-            }
-        }
-
-        public static void Shutdown()
-        {
-            Disconnect();
+            NetworkManager.singleton.OnClientDisconnect();
         }
 
         internal static void ResetStatics()
@@ -522,19 +374,13 @@ namespace Mirror
             if (!NetworkServer.Connect(conn))
             {
                 Debug.Log("NetworkClient: no server to connect to in this process.");
-                if (NetworkManager.singleton != null)
-                {
-                    NetworkManager.singleton.OnClientDisconnect();
-                }
+                NetworkManager.singleton.OnClientDisconnect();
                 return;
             }
             peer = conn;
             connection = new NetworkConnectionToServer();
             isConnected = true;
-            if (NetworkManager.singleton != null)
-            {
-                NetworkManager.singleton.OnClientConnect();
-            }
+            NetworkManager.singleton.OnClientConnect();
         }
     }
 }

@@ -23,12 +23,7 @@ namespace Mirror
 
         public byte[] ToArray()
         {
-            return ToArraySegment().ToArray();
-        }
-
-        public ArraySegment<byte> ToArraySegment()
-        {
-            return new ArraySegment<byte>(buffer, 0, position);
+            return buffer.AsSpan(0, position).ToArray();
         }
 
         public void WriteBytes(byte[] array, int offset, int count)
@@ -39,12 +34,7 @@ namespace Mirror
         /// <summary>Writes a value with the writer registered for its type.</summary>
         public void Write<T>(T value)
         {
-            Action<NetworkWriter, T> write = Writer<T>.write;
-            if (write == null)
-            {
-                throw new InvalidOperationException($"No writer found for {typeof(T)}. GeneratedNetworkCode.InitReadWriters has not run (EngineLoop.Initialize runs it).");
-            }
-            write(this, value);
+            Writer<T>.write(this, value);
         }
 
         internal void WriteBlittable<T>(T value) where T : unmanaged

@@ -10,10 +10,6 @@ namespace UnityEngine.UI.Extensions.ReorderableList
     public struct ReorderableListEventStruct
     {
         public GameObject DroppedObject;
-        public int FromIndex;
-        public global::UnityEngine.ReorderableList FromList;
-        public int ToIndex;
-        public global::UnityEngine.ReorderableList ToList;
     }
 }
 
@@ -22,23 +18,10 @@ namespace UnityEngine.UI.Extensions
     // A drag on an element whose parent holds a draggable ReorderableList moves the element, while it is dragged,
     // to the sibling index under the pointer (by the pointer's y against the siblings' world rects, top to bottom);
     // when the drag ends the list raises OnElementDropped. On a list that is not draggable a drag does nothing.
-    public class ReorderableListElement : MonoBehaviour, IPointerEnterHandler, IPointerDownHandler, IPointerUpHandler,
-        IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ReorderableListElement : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         global::UnityEngine.ReorderableList dragList;
         int fromIndex;
-
-        public void OnPointerEnter(PointerEventData eventData)
-        {
-        }
-
-        public void OnPointerDown(PointerEventData eventData)
-        {
-        }
-
-        public void OnPointerUp(PointerEventData eventData)
-        {
-        }
 
         public void OnBeginDrag(PointerEventData eventData)
         {
@@ -78,14 +61,7 @@ namespace UnityEngine.UI.Extensions
             OnDrag(eventData);
             global::UnityEngine.ReorderableList list = dragList;
             dragList = null;
-            list.OnElementDropped.Invoke(new ReorderableListEventStruct
-            {
-                DroppedObject = gameObject,
-                FromIndex = fromIndex,
-                FromList = list,
-                ToIndex = transform.GetSiblingIndex(),
-                ToList = list
-            });
+            list.OnElementDropped.Invoke(new ReorderableListEventStruct { DroppedObject = gameObject });
         }
 
         // Ends a drag in progress without dropping: the element goes back to where the drag began.

@@ -16,7 +16,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) ? (int)v : 0; }
     }
 
     public class AnimationState
@@ -27,7 +26,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
+        bool playing;
 
         public AnimationState this[string name]
         {
@@ -38,24 +37,18 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying { get { return playing != null; } }
+        public bool isPlaying { get { return playing; } }
 
-        public bool Play(string animation)
-        {
-            playing = animation;
-            return true;
-        }
+        public void Play(string animation) { playing = true; }
 
-        public void Stop() { playing = null; }
+        public void Stop() { playing = false; }
     }
 
     public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip lastClip;
-
-        public void PlayOneShot(AudioClip clip) { lastClip = clip; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     /// <summary>Screen and world points are the same: nothing is projected.</summary>

@@ -25,7 +25,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Object> pendingDestroy = new List<Object>();
+        internal static readonly List<GameObject> pendingDestroy = new List<GameObject>();
         static readonly MainThreadContext context = new MainThreadContext();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static bool initialized;
@@ -35,14 +35,11 @@ namespace UnityEngine
             SynchronizationContext.SetSynchronizationContext(context);
             if (initialized) { return; }
             initialized = true;
-            foreach (var name in new[] { "Assembly-CSharp" })
-            {
-                try { Assembly.Load(name); } catch (Exception) { }
-            }
+            Assembly.Load("Assembly-CSharp");
             var stubs = typeof(EngineLoop).Assembly;
             var methods = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a == stubs || a.GetReferencedAssemblies().Any(n => n.Name == stubs.GetName().Name))
-                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
+                .SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null);
             foreach (var m in methods) { m.Invoke(null, null); }
@@ -100,7 +97,7 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); }
         }
 
-        internal static object Invoke(MonoBehaviour target, string message, object argument = null)
+        internal static void Invoke(MonoBehaviour target, string message)
         {
             var key = (target.GetType(), message);
             if (!messages.TryGetValue(key, out var method))
@@ -108,19 +105,18 @@ namespace UnityEngine
                 for (Type t = target.GetType(); t != null && method == null; t = t.BaseType)
                 {
                     method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == message && m.GetParameters().Length <= 1);
+                        .FirstOrDefault(m => m.Name == message && m.GetParameters().Length == 0);
                 }
                 messages[key] = method;
             }
-            if (method == null) { return null; }
+            if (method == null) { return; }
             try
             {
-                return method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { argument });
+                method.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return null;
             }
         }
 
@@ -155,29 +151,15 @@ namespace UnityEngine
         {
             while (pendingDestroy.Count > 0)
             {
-                var obj = pendingDestroy[0];
+                var g = pendingDestroy[0];
                 pendingDestroy.RemoveAt(0);
-                if (obj.destroyed) { continue; }
-                if (obj is GameObject g)
+                if (g.destroyed) { continue; }
+                foreach (var t in g.transform.SelfAndDescendants())
                 {
-                    foreach (var c in g.components.OfType<MonoBehaviour>().ToArray()) { Retire(c); }
-                    foreach (var t in g.transform.SelfAndDescendants().Skip(1))
-                    {
-                        foreach (var c in t.gameObject.components.OfType<MonoBehaviour>().ToArray()) { Retire(c); }
-                    }
-                    g.transform.parent?.children.Remove(g.transform);
-                    MarkDestroyed(g);
+                    foreach (var c in t.gameObject.components.OfType<MonoBehaviour>().ToArray()) { Retire(c); }
                 }
-                else if (obj is Component c)
-                {
-                    if (c is MonoBehaviour mb) { Retire(mb); }
-                    c.gameObject.components.Remove(c);
-                    c.destroyed = true;
-                }
-                else
-                {
-                    obj.destroyed = true;
-                }
+                g.transform.parent?.children.Remove(g.transform);
+                MarkDestroyed(g);
             }
         }
 
@@ -221,33 +203,20 @@ namespace UnityEngine
             }
         }
 
-        // Runs the coroutine up to its next yield; nested enumerators run at once, as Unity does.
+        // Runs the coroutine up to its next yield.
         static void Advance(Coroutine co)
         {
             try
             {
-                while (co.stack.Count > 0)
+                if (co.routine.MoveNext())
                 {
-                    var top = co.stack.Peek();
-                    if (!top.MoveNext())
-                    {
-                        co.stack.Pop();
-                        continue;
-                    }
-                    object current = top.Current;
-                    if (current is IEnumerator nested && !(current is CustomYieldInstruction))
-                    {
-                        co.stack.Push(nested);
-                        continue;
-                    }
-                    co.Wait(current);
+                    co.Wait(co.routine.Current);
                     return;
                 }
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
-                co.stack.Clear();
             }
             co.finished = true;
             coroutines.Remove(co);
@@ -261,8 +230,6 @@ namespace UnityEngine
             readonly ConcurrentQueue<(SendOrPostCallback, object)> queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
 
             public override void Post(SendOrPostCallback d, object state) { queue.Enqueue((d, state)); }
-
-            public override void Send(SendOrPostCallback d, object state) { d(state); }
 
             public override SynchronizationContext CreateCopy() { return this; }
 
@@ -281,7 +248,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal bool finished;
         internal Action onFinished;
         object waitingFor;
@@ -290,7 +257,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal void Wait(object instruction)
@@ -304,9 +271,7 @@ namespace UnityEngine
             switch (waitingFor)
             {
                 case WaitForSeconds _: return Time.time < resumeTime;
-                case CustomYieldInstruction c: return c.keepWaiting;
                 case AsyncOperation op: return !op.isDone;
-                case Coroutine other: return !other.finished;
                 default: return false;
             }
         }

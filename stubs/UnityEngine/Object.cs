@@ -22,10 +22,6 @@ namespace UnityEngine
                 else { objectName = value; }
             }
         }
-        static int nextInstanceID = 1;
-        readonly int instanceID = nextInstanceID++;
-
-        public int GetInstanceID() { return instanceID; }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -38,11 +34,9 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 
-        public override int GetHashCode() { return instanceID; }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public override string ToString() { return $"{name} ({GetType().Name})"; }
 
@@ -65,23 +59,18 @@ namespace UnityEngine
         {
             if (IsNull(original)) { throw new ArgumentException("The Object you want to instantiate is null."); }
             GameObject source = original is GameObject go ? go : ((Component)(Object)original).gameObject;
-            GameObject copy = GameObject.CloneHierarchy(source, parent, out var map);
-            return (T)map[original];
+            return (T)GameObject.CloneHierarchy(source, parent)[original];
         }
 
         public static void Destroy(Object obj)
         {
-            if (!IsNull(obj)) { EngineLoop.pendingDestroy.Add(obj); }
+            if (!IsNull(obj)) { EngineLoop.pendingDestroy.Add((GameObject)obj); }
         }
 
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            if (typeof(T) == typeof(GameObject))
-            {
-                return EngineLoop.scene.Where(g => g.activeInHierarchy).Cast<T>().ToArray();
-            }
             return EngineLoop.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
@@ -96,9 +85,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public string tag = "Untagged";
-        public GameObject gameObject { get { return this; } }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -158,8 +144,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
-
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -191,20 +175,21 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return EngineLoop.scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.destroyed);
+            return EngineLoop.scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
             {
-                EngineLoop.Invoke(mb, methodName, value);
+                EngineLoop.Invoke(mb, methodName);
             }
         }
 
-        internal static GameObject CloneHierarchy(GameObject source, Transform parent, out Dictionary<object, object> map)
+        // Returns what each original object and component became in the copy.
+        internal static Dictionary<object, object> CloneHierarchy(GameObject source, Transform parent)
         {
-            map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>();
             var pairs = new List<(Component, Component)>();
             GameObject root = CloneObject(source, map, pairs);
             root.name = source.name + "(Clone)";
@@ -217,7 +202,7 @@ namespace UnityEngine
                 EngineLoop.behaviours.AddRange(g.components.OfType<MonoBehaviour>());
             }
             if (root.activeInHierarchy) { EngineLoop.PropagateActivation(root, true); }
-            return root;
+            return map;
         }
 
         static GameObject CloneObject(GameObject source, Dictionary<object, object> map, List<(Component, Component)> pairs)
@@ -226,7 +211,7 @@ namespace UnityEngine
             map[source] = g;
             map[source.transform] = g.transform;
             g.transform.CopyLayout(source.transform);
-            foreach (var c in source.components.Where(c => c != source.transform && !c.destroyed))
+            foreach (var c in source.components.Where(c => c != source.transform))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.gameObject = g;
@@ -249,10 +234,9 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } internal set { owner = value; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -286,10 +270,6 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-
-        public void StopCoroutine(Coroutine routine) { EngineLoop.coroutines.Remove(routine); }
-
-        public void StopAllCoroutines() { EngineLoop.coroutines.RemoveAll(c => c.owner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's runtime services: Time, Debug, Application, Resources, JsonUtility, yield instructions and
 // the attributes the scripts carry. Not Unity: a plain stand-in.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +9,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float fixedTime { get { return time; } }
-        public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -18,20 +16,18 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            deltaTime = EngineLoop.FrameSeconds * timeScale;
-            time += deltaTime;
+            time += EngineLoop.FrameSeconds * timeScale;
         }
 
         internal static void Restart()
         {
             time = 0;
-            deltaTime = 0;
             frameCount = 0;
             timeScale = 1f;
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -100,17 +96,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class AsyncOperation : YieldInstruction
     {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public virtual bool isDone { get; protected set; }
+        public abstract bool isDone { get; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -137,12 +125,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute { }
 
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
+    public enum RuntimeInitializeLoadType { BeforeSceneLoad }
 
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
-        public RuntimeInitializeOnLoadMethodAttribute() { }
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
     }
 }

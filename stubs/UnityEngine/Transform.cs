@@ -8,34 +8,24 @@ namespace UnityEngine
 {
     public partial class Transform : Component, IEnumerable
     {
-        Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get; private set; }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
             Vector3 world = position;
             bool wasActive = gameObject.activeInHierarchy;
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
+            parent?.children.Remove(this);
+            parent = newParent;
             newParent?.children.Add(this);
             if (worldPositionStays) { position = world; }
             bool isActive = gameObject.activeInHierarchy;
             if (wasActive != isActive && !gameObject.isAsset) { EngineLoop.PropagateActivation(gameObject, isActive); }
         }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string path)
         {
@@ -48,33 +38,27 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+        public int GetSiblingIndex() { return parent == null ? 0 : parent.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
-            if (parentTransform == null) { return; }
-            var siblings = parentTransform.children;
+            if (parent == null) { return; }
+            var siblings = parent.children;
             siblings.Remove(this);
             siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
         }
 
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
-            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parent == null ? localPosition : parent.TransformPoint(localPosition); }
+            set { localPosition = parent == null ? value : parent.InverseTransformPoint(value); }
         }
 
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 lossyScale
         {
-            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
+            get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); }
         }
 
         public Vector3 TransformPoint(Vector3 point) { return position + Vector3.Scale(lossyScale, point); }
@@ -107,7 +91,7 @@ namespace UnityEngine
         internal virtual void CopyLayout(Transform source)
         {
             localPosition = source.localPosition;
-            localRotation = source.localRotation;
+            rotation = source.rotation;
             localScale = source.localScale;
         }
     }
@@ -128,7 +112,6 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 

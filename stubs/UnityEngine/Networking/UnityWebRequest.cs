@@ -30,7 +30,6 @@ namespace UnityEngine.Networking
         public string url { get; private set; }
         public Result result { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public bool isDone { get { return done; } }
 
@@ -51,17 +50,15 @@ namespace UnityEngine.Networking
                 {
                     if (!File.Exists(uri.LocalPath)) { Fail(Result.ConnectionError, "Cannot connect to destination host"); return; }
                     downloadHandler.text = await File.ReadAllTextAsync(uri.LocalPath);
-                    responseCode = 200;
                     result = Result.Success;
                 }
                 else
                 {
                     using (var response = await client.GetAsync(uri))
                     {
-                        responseCode = (long)response.StatusCode;
                         downloadHandler.text = await response.Content.ReadAsStringAsync();
                         if (response.IsSuccessStatusCode) { result = Result.Success; }
-                        else { Fail(Result.ProtocolError, $"HTTP/1.1 {responseCode} {response.ReasonPhrase}"); }
+                        else { Fail(Result.ProtocolError, $"HTTP/1.1 {(long)response.StatusCode} {response.ReasonPhrase}"); }
                     }
                 }
             }

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Image : Graphic
@@ -43,27 +42,18 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        protected float m_MinValue = 0f;
-        [SerializeField]
         protected float m_MaxValue = 1f;
         [SerializeField]
         protected float m_Value;
 
         public SliderEvent onValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
-
         public float maxValue
         {
-            get { return m_MaxValue; }
             set { m_MaxValue = value; Set(m_Value); }
         }
 
-        // Setting the value clamps it to minValue..maxValue and, when it changes, raises onValueChanged.
+        // Setting the value clamps it to 0..maxValue and, when it changes, raises onValueChanged.
         public float value
         {
             get { return m_Value; }
@@ -72,7 +62,7 @@ namespace UnityEngine.UI
 
         void Set(float input)
         {
-            float newValue = input < m_MinValue ? m_MinValue : input > m_MaxValue ? m_MaxValue : input;
+            float newValue = input < 0f ? 0f : input > m_MaxValue ? m_MaxValue : input;
             if (m_Value == newValue)
             {
                 return;
@@ -89,7 +79,7 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : MonoBehaviour
     {
-        // Appends the active, enabled raycast-target Graphics under this object whose world rect holds the
+        // Appends the active, enabled Graphics under this object whose world rect holds the
         // pointer's position, topmost (later in hierarchy order) first.
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
@@ -99,7 +89,7 @@ namespace UnityEngine.UI
             for (int i = graphics.Length - 1; i >= 0; i--)
             {
                 Graphic graphic = graphics[i];
-                if (!graphic.isActiveAndEnabled || !graphic.raycastTarget)
+                if (!graphic.isActiveAndEnabled)
                 {
                     continue;
                 }

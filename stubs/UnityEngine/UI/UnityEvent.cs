@@ -21,11 +21,6 @@ namespace UnityEngine.Events
             (calls ??= new List<UnityAction>()).Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls?.Remove(call);
-        }
-
         public void Invoke()
         {
             if (calls == null)
@@ -48,11 +43,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             (calls ??= new List<UnityAction<T0>>()).Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            calls?.Remove(call);
         }
 
         public void Invoke(T0 arg0)
