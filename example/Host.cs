@@ -38,6 +38,7 @@ public static class Host
     {
         EngineLoop.Reset();
         EngineLoop.Initialize();
+        Application.absoluteURL = Option(options, "url", "");
 
         var player = Prefab("Player");
         player.AddComponent<NetworkIdentity>();

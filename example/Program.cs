@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The start: does the Unity host's part for one scene. Usage:
 ///   dotnet run --project example -- tester|moderator|participant|uploader [options]
-/// Options: --questions URL (question set the server loads), --frames N (tester), --users N (tester), --trials N (tester).
+/// Options: --questions URL (question set the server loads), --url ADDRESS (the page address), --frames N, --users N,
+/// --trials N (tester).
 /// </summary>
 public static class Program
 {
@@ -12,7 +13,7 @@ public static class Program
     {
         if (args.Length == 0)
         {
-            Console.Error.WriteLine("usage: example <tester|moderator|participant|uploader> [file] [--questions URL] [--frames N] [--users N] [--trials N]");
+            Console.Error.WriteLine("usage: example <tester|moderator|participant|uploader> [file] [--questions URL] [--url ADDRESS] [--frames N] [--users N] [--trials N]");
             return 2;
         }
         var options = new Dictionary<string, string>();

@@ -179,6 +179,24 @@ public class ParticipantListRulesTests
     }
 }
 
+public class ParticipantTimerTests
+{
+    [Fact]
+    public void TimerRunningOutSubmitsTheRankingOnce()
+    {
+        var p = Participant.Connected("participant-none.json");
+        p.Do("click show animation");
+        p.Wait(12);
+        p.Do("click begin");
+        p.Do("click get started");
+        p.Wait(40);
+        Assert.DoesNotContain("Logging ranking for page 0", SceneFixture.Log);
+
+        p.Wait(10);
+        Assert.Single(SceneFixture.Log, l => l == "Logging ranking for page 0");
+    }
+}
+
 public class ParticipantSanitizeTests
 {
     [Theory]
