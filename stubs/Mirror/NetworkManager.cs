@@ -133,12 +133,7 @@ namespace Mirror
 
         public virtual void OnServerAddPlayer(NetworkConnection conn)
         {
-            Transform startPos = GetStartPosition();
-            GameObject player = startPos != null
-                ? Instantiate(playerPrefab, startPos.position, startPos.rotation)
-                : Instantiate(playerPrefab);
-            player.name = $"{playerPrefab.name} [connId={conn.connectionId}]";
-            NetworkServer.AddPlayerForConnection(conn, player);
+            NetworkServer.AddPlayerForConnection(conn, Instantiate(playerPrefab));
         }
 
         public virtual void OnServerDisconnect(NetworkConnection conn)

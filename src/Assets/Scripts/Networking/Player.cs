@@ -35,10 +35,6 @@ public class Player : NetworkBehaviour
         base.OnStartLocalPlayer();
         Debug.Log("Starting local player");
 
-        if (user == null)
-        {
-            Networkuser = new User();
-        }
         user.AssignUniqueID(NetworkManager.singleton);
         if (user.username == "")
         {
@@ -128,34 +124,19 @@ public class Player : NetworkBehaviour
     [Command]
     public void CmdResetServer()
     {
-        if (FindGameState() == null)
-        {
-            Debug.Log("GameStateInterface not found; cannot reset server");
-            return;
-        }
-        gameState.ResetServer();
+        FindGameState().ResetServer();
     }
 
     [Command]
     public void CmdOpenNextPage()
     {
-        if (FindGameState() == null)
-        {
-            Debug.Log("GameStateInterface not found; cannot open next page");
-            return;
-        }
-        gameState.OpenNextPage();
+        FindGameState().OpenNextPage();
     }
 
     [Command]
     public void CmdUploadQuestionSet(SessionSettings questionSet)
     {
-        if (FindDatabase() == null)
-        {
-            Debug.Log("DatabaseAccessor not found; cannot upload question set");
-            return;
-        }
-        database.UploadQuestionSet(questionSet);
+        FindDatabase().UploadQuestionSet(questionSet);
     }
     #endregion
 
@@ -179,10 +160,6 @@ public class Player : NetworkBehaviour
     [TargetRpc]
     public void TargetLogIP(string ipAddress)
     {
-        if (user == null)
-        {
-            Networkuser = new User();
-        }
         user.ipAddress = ipAddress;
     }
     #endregion

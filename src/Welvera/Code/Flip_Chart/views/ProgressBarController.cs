@@ -4,7 +4,6 @@ public class ProgressBarController : MonoBehaviour
 {
     // The bar's fill: its width is the share of pages reached, of this object's own width
     public RectTransform fill;
-    public float progress;
     private int numPages;
 
     public void Init(int _numPages)
@@ -15,7 +14,7 @@ public class ProgressBarController : MonoBehaviour
 
     public void UpdateProgress(int page)
     {
-        progress = numPages > 0 ? Mathf.Clamp01((page + 1) / (float)numPages) : 0f;
+        float progress = numPages > 0 ? Mathf.Clamp01((page + 1) / (float)numPages) : 0f;
         float fullWidth = GetComponent<RectTransform>().rect.width;
         fill.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, fullWidth * progress);
     }

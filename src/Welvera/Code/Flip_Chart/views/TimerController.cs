@@ -61,7 +61,7 @@ public class TimerController : MonoBehaviour
         paused = _paused;
     }
 
-    public float GetSecondsLeft()
+    private float GetSecondsLeft()
     {
         if (timer == null)
         {
