@@ -61,7 +61,8 @@ public class ModeratorScene
         }
         else if (words[0] == "upload" && words.Length > 1)
         {
-            moderator.UploadQuestionSet(JsonConvert.DeserializeObject<SessionSettings>(File.ReadAllText(words[1].Trim())));
+            try { moderator.UploadQuestionSet(JsonConvert.DeserializeObject<SessionSettings>(File.ReadAllText(words[1].Trim()))); }
+            catch (Exception e) { Debug.LogException(e); }
         }
         else if (words[0] == "print")
         {

@@ -247,7 +247,8 @@ public class ParticipantScene
             case "click" when w.Length > 1 && buttons.TryGetValue(line.Substring(6), out var button):
                 action = () =>
                 {
-                    if (button.interactable) { button.onClick.Invoke(); }
+                    if (!Shown(button)) { Console.WriteLine($"> {line.Substring(6)} is not shown"); }
+                    else if (button.interactable) { button.onClick.Invoke(); }
                     else { Console.WriteLine($"> {line.Substring(6)} is not interactable"); }
                 };
                 break;
@@ -267,6 +268,16 @@ public class ParticipantScene
         }
         if (action != null) { driver.commands.Enqueue((null, action)); }
         return action != null;
+    }
+
+    /// <summary>
+    /// A button takes clicks when it is active in the hierarchy. The ButtonController's own are shown by flags that the
+    /// FlipChart's animations set (the animator is a stand-in), so for those only their parent counts.
+    /// </summary>
+    bool Shown(Button button)
+    {
+        Transform t = button.transform;
+        return (t.parent == flipChart.buttonController.transform ? t.parent : t).gameObject.activeInHierarchy;
     }
 
     /// <summary>The list's tiles in order (not the ones it has just destroyed).</summary>
@@ -331,7 +342,7 @@ public class ParticipantScene
             FollowUp(screen);
             var web = f.iFrameController.GetComponentInChildren<CanvasWebViewPrefab>();
             if (web != null) { screen.Add("| media window: " + web.WebView?.Url); }
-            screen.Add("| buttons: " + string.Join(", ", buttons.Select(b => b.Key + (b.Value.interactable ? "" : " (off)"))));
+            screen.Add("| buttons: " + string.Join(", ", buttons.Where(b => Shown(b.Value)).Select(b => b.Key + (b.Value.interactable ? "" : " (off)"))));
         }
         if (endNotice.gameObject.activeInHierarchy) { screen.Add("| end: " + endNotice.notice.text.Replace("\n", " ")); }
         return screen;
