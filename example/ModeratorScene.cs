@@ -53,25 +53,27 @@ public class ModeratorScene
     public bool Command(string line)
     {
         string[] words = line.Split(' ', 2);
-        if (buttons.TryGetValue(words[0], out var button))
+        // As Unity's event system does with a click handler, an exception in a command is logged and the frame goes on
+        try
         {
-            // As Unity's event system does, an exception in a click handler is logged and the frame goes on
-            try { button.onClick.Invoke(); }
-            catch (Exception e) { Debug.LogException(e); }
+            if (buttons.TryGetValue(words[0], out var button))
+            {
+                button.onClick.Invoke();
+            }
+            else if (words[0] == "upload" && words.Length > 1)
+            {
+                moderator.UploadQuestionSet(JsonConvert.DeserializeObject<SessionSettings>(File.ReadAllText(words[1].Trim())));
+            }
+            else if (words[0] == "print")
+            {
+                Console.WriteLine(string.Join(Environment.NewLine, View()));
+            }
+            else
+            {
+                return false;
+            }
         }
-        else if (words[0] == "upload" && words.Length > 1)
-        {
-            try { moderator.UploadQuestionSet(JsonConvert.DeserializeObject<SessionSettings>(File.ReadAllText(words[1].Trim()))); }
-            catch (Exception e) { Debug.LogException(e); }
-        }
-        else if (words[0] == "print")
-        {
-            Console.WriteLine(string.Join(Environment.NewLine, View()));
-        }
-        else
-        {
-            return false;
-        }
+        catch (Exception e) { Debug.LogException(e); }
         return true;
     }
 
