@@ -88,10 +88,16 @@ public class GameStateRulesTests
         Assert.Equal(Rankings.Of("abc"), gameState.GetPageRanking(1, user).OrderBy(i => i));
     }
 
-    [Fact]
-    public void ProbabilisticRankingIsAPermutationOfTheItems()
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, false)]  // no feedback: drawn from the clipped frequencies themselves
+    [InlineData(true, true)]    // challenge: the best of five draws against the user's last ranking, where there is one
+    public void ProbabilisticRankingIsAPermutationOfTheItems(bool feedback, bool challenge)
     {
-        var gameState = Server(new SessionSettings(), Q("abcde", 2));
+        var gameState = Server(new SessionSettings { feedback = feedback, challenge = challenge }, Q("abcde", 2));
+        // no response to the question's last round yet: every weight is zero
+        Assert.Equal(Rankings.Of("abcde"), gameState.GetPageRanking(1, user).OrderBy(item => item));
+
         gameState.AddResponse(Response(0, "edcba", "abcde"), null);
         gameState.AddResponse(new QuestionResponse(0, new User { username = "u2" }, Rankings.Of("abced"), Rankings.Of("abcde"), null, new List<string>(), 1), null);
 

@@ -19,6 +19,9 @@ public class ServerSessionTests
 
         Assert.Equal(3, SceneFixture.Log.Count(l => l.StartsWith("Calculated bias")));
         Assert.Equal(3, scene.tester.biasList.Count);
+        // the question queue is set when the server loads it and again as each trial starts
+        Assert.Equal(4, SceneFixture.Log.Count(l => l == "SetQuestionQueue: now running"));
+        Assert.DoesNotContain(SceneFixture.Log, l => l.StartsWith("System.NullReferenceException"));
         string responses = File.ReadAllText(SceneFixture.SessionFile(gameState.sessionID, "QuestionResponses"));
         Assert.Contains("Tester 3", responses);
         string log = File.ReadAllText(SceneFixture.SessionFile(gameState.sessionID, "AggregationLog"));
@@ -32,6 +35,7 @@ public class ServerSessionTests
         Player player = ConnectedPlayer();
         var gameState = GameStateInterface.instance;
         var items = gameState.pageSettings[0].objects;
+        NetworkServer.connections[99] = new NetworkConnectionToClient(99);  // a client still loading: it owns no player yet
 
         player.LogRankingMessage(new QuestionResponse(0, player.user, items.AsEnumerable().Reverse().ToList(), items, new List<string>(), new List<string>(), 5));
         player.LogConfidenceMessage(new ConfidenceResponse(0, player.user, new List<float> { 75f }));

@@ -33,6 +33,7 @@ public class AggregationTester : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        FindGameState();
         ResetTrial();
     }
 
@@ -45,7 +46,10 @@ public class AggregationTester : MonoBehaviour
 
     void MaybeResetGameState()
     {
-        gameState.SetQuestionQueue(gameState.pageQueue);
+        if (gameState != null)
+        {
+            gameState.SetQuestionQueue(gameState.pageQueue);
+        }
     }
 
     void CreateUsers()

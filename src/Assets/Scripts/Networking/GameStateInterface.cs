@@ -585,7 +585,7 @@ public class GameStateInterface : NetworkBehaviour
                 players = new List<Player>();
                 foreach (var c in NetworkServer.connections.Values)
                 {
-                    if (c != null)
+                    if (c != null && c.clientOwnedObjects.Count > 0)
                     {
                         players.Add(c.clientOwnedObjects.First().GetComponent<Player>());
                     }
@@ -926,6 +926,7 @@ public class GameStateInterface : NetworkBehaviour
             floatArray[i] = Mathf.Max(0, floatArray[i]);
             total += floatArray[i];
         }
+        if (total == 0) { total = 1; }
 
         for (int i = 0; i < floatArray.Length; i++)
         {
@@ -1084,7 +1085,7 @@ public class GameStateInterface : NetworkBehaviour
 
         Debug.Log("Generate a final set of chosen rankings from this list");
         // Run this five times and get the best for "challenge" since it has noise to it.
-        if (sessionSettings.challenge)
+        if (sessionSettings.challenge && lastQR != null)
         {
             float challengeScore = float.NegativeInfinity;
             // List of user's previous ranking for comparison:
