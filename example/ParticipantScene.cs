@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -252,21 +253,21 @@ public class ParticipantScene
                     else { Console.WriteLine($"> {line.Substring(6)} is not interactable"); }
                 };
                 break;
-            case "drag" when w.Length == 3:
-                driver.commands.Enqueue(Drag(int.Parse(w[1]), int.Parse(w[2])));
-                return true;
+            case "drag" when w.Length == 3 && int.TryParse(w[1], out int from) && int.TryParse(w[2], out int to):
+                action = Drag(from, to);
+                break;
             case "slider" when w.Length == 3:
                 var q = w[1] == "top" ? flipChart.followUpScreen.topQuestion : flipChart.followUpScreen.botQuestion;
-                action = () => q.GetComponentInChildren<Slider>(true).value = float.Parse(w[2]);
+                action = () => q.GetComponentInChildren<Slider>(true).value = float.Parse(w[2], CultureInfo.InvariantCulture);
                 break;
             case "knob" when w.Length == 3:
-                action = () => DragKnob(int.Parse(w[1]), float.Parse(w[2]));
+                action = () => DragKnob(int.Parse(w[1]), float.Parse(w[2], CultureInfo.InvariantCulture));
                 break;
             case "print":
                 action = () => Console.WriteLine(string.Join(Environment.NewLine, Screen()));
                 break;
         }
-        if (action != null) { driver.commands.Enqueue((null, action)); }
+        if (action != null) { driver.commands.Enqueue(action); }
         return action != null;
     }
 
@@ -286,29 +287,21 @@ public class ParticipantScene
         return flipChart.listController.GetListElements().OrderBy(t => t.transform.GetSiblingIndex()).ToList();
     }
 
-    /// <summary>
-    /// A drag with the pointer from the tile at one place (1-based) to the tile now at another: it moves the tile in
-    /// the frame's update and drops it after the updates, so that the list sees its new order before the drop.
-    /// </summary>
-    (Action, Action) Drag(int from, int to)
+    /// <summary>A drag with the pointer from the tile at one place (1-based) to the tile now at another.</summary>
+    Action Drag(int from, int to)
     {
-        GameObject tile = null;
-        PointerEventData pointer = null;
-        return (() =>
+        return () =>
         {
-            tile = Tiles()[from - 1].gameObject;
-            pointer = new PointerEventData(EventSystem.current) { position = tile.transform.position };
+            GameObject tile = Tiles()[from - 1].gameObject;
+            var pointer = new PointerEventData(EventSystem.current) { position = tile.transform.position };
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.pointerEnterHandler);
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.beginDragHandler);
             pointer = new PointerEventData(EventSystem.current) { position = Tiles()[to - 1].transform.position };
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.dragHandler);
-        },
-        () =>
-        {
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.Execute(tile, pointer, ExecuteEvents.endDragHandler);
-        });
+        };
     }
 
     /// <summary>Drags the n-th knob (1-based) with the mouse along the slide area to a rank (0 top, 1 bottom).</summary>

@@ -4,28 +4,17 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part inside the frame. The typed commands, one a frame: a command acts after the frame's updates and
-/// before its destroys, as Unity's input does within a frame; a drag begins in the frame's update, before the lists'
-/// updates (this comes first in the scene), and drops after them. A hand does not act in the frame in which a page
+/// before its destroys, as Unity's input does within a frame. A hand does not act in the frame in which a page
 /// arrives: the list's own order is stale until its next update, so a command waits a frame then. And the events the
 /// FlipChart's animations would raise, which the code leaves to them: the card shows the page's question and round;
 /// closing the follow-up frees the list for dragging again.
 /// </summary>
 public class SceneDriver : MonoBehaviour
 {
-    internal readonly Queue<(Action update, Action late)> commands = new Queue<(Action, Action)>();
+    internal readonly Queue<Action> commands = new Queue<Action>();
     internal FlipChartController flipChart;
     int triggersSeen;
-    bool updated;
     List<ListElement> tiles;
-
-    void Update()
-    {
-        if (commands.Count > 0 && commands.Peek().update != null && ListSettled())
-        {
-            updated = true;
-            commands.Peek().update();
-        }
-    }
 
     void LateUpdate()
     {
@@ -39,10 +28,9 @@ public class SceneDriver : MonoBehaviour
                 if (triggers[triggersSeen] == "Submit Confidence") { flipChart.followUpScreen.ResetView(); }
             }
         }
-        if (commands.Count > 0 && (commands.Peek().update == null ? ListSettled() : updated))
+        if (commands.Count > 0 && ListSettled())
         {
-            updated = false;
-            commands.Dequeue().late();
+            commands.Dequeue()();
         }
         tiles = flipChart.listController.GetListElements();  // a list reloaded after the updates is settled next frame
     }

@@ -96,7 +96,9 @@ public class ParticipantSessionTests
         Assert.StartsWith("| instructions: In <b>Round 1</b> you created the above ranking.", p.Screen[2]);
         Assert.Equal(ranking, p.Tiles);
 
-        // round 2: the follow-up asks about the top item; the next round waits for its answer
+        // round 2: the follow-up asks about the top item (in a smaller view); the next round waits for its answer
+        RectTransform view = flipChart.followUpScreen.flipchartView;
+        Vector2 viewSize = view.sizeDelta;
         p.Do("click get started");
         ranking = MovedUp(ranking, 3);
         p.Do("drag 4 1");
@@ -109,6 +111,7 @@ public class ParticipantSessionTests
         Assert.Contains("Logging confidence for page 1", SceneFixture.Log);
         Assert.Equal("| Q1: Rank these languages by speakers, most first. (Round 3)", p.Screen[1]);
         Assert.Equal(ranking, p.Tiles);
+        Assert.Equal(viewSize, view.sizeDelta);
 
         // see group: the cursor drags the tiles from the participant's ranking into the one the server sent
         List<string> group = GameStateInterface.instance.aggregationLog.Last().shownList;
@@ -128,7 +131,7 @@ public class ParticipantSessionTests
 
         // the end notice of an asynchronous session carries the completion code
         p.Do("click submit");
-        string seed = System.DateTime.Today.GetHashCode().ToString();
+        string seed = ((uint)System.DateTime.Today.GetHashCode()).ToString();
         Assert.Equal(new[]
         {
             "| connection: Reconnected Successsfully!",
@@ -160,6 +163,8 @@ public class ParticipantListRulesTests
         EngineLoop.Run(2);
 
         p.Do("drag 5 1");
+        ListElement moved = p.Scene.Tiles()[0];  // it flips from its old rank on the front to its new one on the back
+        Assert.Equal(("5) e", "1) e"), (moved.frontLabel.text, moved.backLabel.text));
         p.Do("drag 5 2");
         Assert.Equal(Rankings.Of("edabc"), p.Tiles);
         p.Do("drag 1 2");  // e again: still two items moved

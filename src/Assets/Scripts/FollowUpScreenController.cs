@@ -11,11 +11,15 @@ public class FollowUpScreenController : MonoBehaviour
     public RectTransform questionContainer;
     public RectTransform flipchartView;
     public RectTransform initialFlipChartView;
+    private Vector2 initialFlipChartSize;
+    private Vector2 initialQuestionSize;
     public ReorderableList reorderableList;
     private string followUpText;
 
     private void OnEnable(){
         this.initialFlipChartView = this.flipchartView;
+        this.initialFlipChartSize = this.flipchartView.sizeDelta;
+        this.initialQuestionSize = this.questionContainer.sizeDelta;
         followUpText = transform.parent.GetComponent<FlipChartController>().gameState.sessionSettings.followUpText;
     }
 
@@ -50,6 +54,8 @@ public class FollowUpScreenController : MonoBehaviour
     }
 
     public void ResetView(){
+        this.flipchartView.sizeDelta = this.initialFlipChartSize;
+        this.questionContainer.sizeDelta = this.initialQuestionSize;
         reorderableList.IsDraggable = true;
     }
 

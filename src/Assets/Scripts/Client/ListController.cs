@@ -168,9 +168,9 @@ public class ListController : MonoBehaviour
 
     void Update()
     {
-        MaybeLogMove();
         currentOrder = GetComponentsInChildren<ListElement>().ToList().
             Select(o => o.name).ToList();
+        MaybeLogMove();
         if (framesToNotAnimate > 0)
         {
             framesToNotAnimate -= 1;
@@ -298,7 +298,7 @@ public class ListController : MonoBehaviour
         {
         }
         ScrollRect scrollRect = GetComponentInParent<ScrollRect>();
-        RectTransform mask = GetComponentInParent<RectTransform>();
+        RectTransform mask = transform.parent.GetComponentInParent<RectTransform>();
         RectTransform contentRect = GetComponent<RectTransform>();
 
         if (flips > 0)

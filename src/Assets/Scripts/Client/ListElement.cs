@@ -72,7 +72,11 @@ public class ListElement : MonoBehaviour
 			AnimateFlipUp(newRank);
 		}
 		rank = newRank;
-		UpdateLabels();
+		// An animated update leaves the labels to the flip: the old rank on the front, the new on the back
+		if (!animate || useRankID)
+		{
+			UpdateLabels();
+		}
 		if (showArrows)
 		{
 			UpdateArrows();
