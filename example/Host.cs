@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -106,7 +107,10 @@ public static class Host
             {
                 string[] words = line.Trim().Split(' ', 2);
                 if (words[0] == "quit") { return; }
-                if (words[0] == "wait" && words.Length > 1) { waitFrames = (int)(float.Parse(words[1]) / EngineLoop.FrameSeconds); }
+                if (words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    waitFrames = (int)(seconds / EngineLoop.FrameSeconds);
+                }
                 else if (words[0] != "" && !command(line.Trim())) { Console.WriteLine($"> unknown command: {line}"); }
             }
             else if (lines.IsCompleted) { return; }

@@ -85,7 +85,7 @@ public class ConnectionStatusController : MonoBehaviour
             if(timeToReconnect == null){
                 return;
             }
-            statusText.text = String.Format("You've been disconnected!\nTrying to reconnect in {0} seconds...", (int)((1-timeToReconnect.GetPercentComplete())*secondsBetweenConnectionAttempts));
+            statusText.text = String.Format("You've been disconnected!\nTrying to reconnect in {0} seconds...", (int)timeToReconnect.GetSecondsRemaining());
         }
     }
 }

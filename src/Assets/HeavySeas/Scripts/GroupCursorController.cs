@@ -348,6 +348,7 @@ public class GroupCursorController : MonoBehaviour
         {
             #region First Dragging Sequence Raycast
             List<RaycastResult> results = new List<RaycastResult>();
+            draggingObject = null;
             graphicRaycaster.Raycast(GetPointerEventData(true), results);
             if (results.Count > 1)
             {

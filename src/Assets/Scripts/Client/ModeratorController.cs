@@ -107,7 +107,7 @@ public class ModeratorController : MonoBehaviour
 
     public void ResetServer()
     {
-        if (gameState == null)
+        if (gameState == null || player == null)
         {
             Debug.Log("Gamestate not present; cannot reset server");
             return;
@@ -129,7 +129,7 @@ public class ModeratorController : MonoBehaviour
 
     public void OpenNextPage()
     {
-        if (gameState == null)
+        if (gameState == null || player == null)
         {
             Debug.Log("Gamestate not present; cannot open next page");
             return;

@@ -15,6 +15,11 @@ public class Timer
 		return (Time.time - startTime) / numSeconds;
 	}
 
+	public float GetSecondsRemaining()
+	{
+		return numSeconds - (Time.time - startTime);
+	}
+
 	public bool IsFinished()
 	{
 		return (Time.time - startTime) > numSeconds;
