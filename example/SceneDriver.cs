@@ -5,9 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The host's part inside the frame. The typed commands, one a frame: a command acts after the frame's updates and
 /// before its destroys, as Unity's input does within a frame. A hand does not act in the frame in which a page
-/// arrives: the list's own order is stale until its next update, so a command waits a frame then. And the events the
-/// FlipChart's animations would raise, which the code leaves to them: the card shows the page's question and round;
-/// closing the follow-up frees the list for dragging again.
+/// arrives: the old tiles stay in the list until the frame's destroys, so a command waits a frame then. And the
+/// events the FlipChart's animations would raise, which the code leaves to them: the card shows the page's question
+/// and round; closing the follow-up frees the list for dragging again.
 /// </summary>
 public class SceneDriver : MonoBehaviour
 {
