@@ -32,7 +32,7 @@ public class GameStateInterface : NetworkBehaviour
     private float[] shownRankFrequency;
 
     //Aggregation Data:
-    private AggregagtionRequestQueue aggregationQueue = new AggregagtionRequestQueue();
+    private AggregationRequestQueue aggregationQueue = new AggregationRequestQueue();
     private List<QuestionResponse> questionResponses = new List<QuestionResponse>();
     private List<ConfidenceResponse> confidenceResponses = new List<ConfidenceResponse>();
     public List<AggregationLogEntry> aggregationLog = new List<AggregationLogEntry>();

@@ -81,7 +81,7 @@ public class AggregationRequest
  * Resolving a request moves it from the open queue to the completed queue
  * 
  */
-public class AggregagtionRequestQueue
+public class AggregationRequestQueue
 {
     // Has a new active this frame
     public bool hasNewUpdates = false;
