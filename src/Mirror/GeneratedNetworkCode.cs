@@ -366,7 +366,7 @@ namespace Mirror
             global::Mirror.Writer<global::User>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteUser;
             global::Mirror.Writer<System.Collections.Generic.List<global::QuestionSettings>>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteListQuestionSettings;
             global::Mirror.Writer<global::QuestionSettings>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteQuestionSettings;
-            global::Mirror.Writer<global::Question>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteSessionSettings;
+            global::Mirror.Writer<global::Question>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteQuestion;
             global::Mirror.Writer<global::SessionSettings>.write = global::ExtensionMethods.CustomReadWriteFunctions.WriteSessionSettings;
             global::Mirror.Writer<global::Messager.UserLoginMessage>.write = global::Mirror.GeneratedNetworkCode._WriteUserLoginMessage;
             global::Mirror.Writer<global::Messager.RankingMessage>.write = global::Mirror.GeneratedNetworkCode._WriteRankingMessage;

@@ -18,9 +18,9 @@ namespace ExtensionMethods {
         }
 
         public static List<List<string>> ReadNestedListOfStrings(this NetworkReader reader) {
-            int coutn = reader.ReadInt();
+            int count = reader.ReadInt();
             List<List<string>> toReturn = new List<List<string>>();
-            for (int i = 0; i < coutn; i++) {
+            for (int i = 0; i < count; i++) {
                 toReturn.Add(reader.ReadList<string>());
             }
             return toReturn;
@@ -37,9 +37,9 @@ namespace ExtensionMethods {
         }
 
         public static List<List<int>> ReadNestedListOfInts(this NetworkReader reader) {
-            int coutn = reader.ReadInt();
+            int count = reader.ReadInt();
             List<List<int>> toReturn = new List<List<int>>();
-            for (int i = 0; i < coutn; i++) {
+            for (int i = 0; i < count; i++) {
                 toReturn.Add(reader.ReadList<int>());
             }
             return toReturn;
@@ -183,7 +183,7 @@ namespace ExtensionMethods {
         #endregion
 
 
-        public static void WriteSessionSettings(this NetworkWriter writer, Question q) {
+        public static void WriteQuestion(this NetworkWriter writer, Question q) {
             writer.WriteQuestionSettings(q.settings);
             writer.WriteListOfQuestionResponses(q.responses);
             writer.WriteNestedListOfStrings(q.roundRankings);
