@@ -83,7 +83,7 @@ public class AggregationTester : MonoBehaviour
         Player[] foundPlayers = FindObjectsOfType<Player>(); 
         foreach (var player in foundPlayers)
         {
-            if((bool)player.isLocalPlayer){
+            if(player.isLocalPlayer){
                 this.player = player;
                 this.player.Networkuser = new User();
                 this.player.inactive = true;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GameSpeedController : MonoBehaviour
 {
-    [UnityEngine.Range(0.25f,10)]
+    [Range(0.25f,10)]
     public float speed = 1;
     private void Start()
     {
@@ -12,7 +12,7 @@ public class GameSpeedController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Time.timeScale = (float)speed;
+        Time.timeScale = speed;
     
     }
 }

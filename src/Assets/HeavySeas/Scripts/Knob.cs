@@ -148,6 +148,6 @@ public class Knob : MonoBehaviour
 
     void OnDrawGizmos()
     {
-        UnityEngine.Gizmos.DrawLine(originalWorldPoint, currentWorldPoint);
+        Gizmos.DrawLine(originalWorldPoint, currentWorldPoint);
     }
 }

@@ -4,11 +4,11 @@ using System;
 
 public class FixedTimeCheckIn
 {
-    public System.DateTime lastCheckIn;
+    public DateTime lastCheckIn;
     public float secondsToCheckIn = 1f;
 
     public FixedTimeCheckIn() {
-        lastCheckIn = System.DateTime.UtcNow;
+        lastCheckIn = DateTime.UtcNow;
     }
 
     public bool ShouldCheckIn() {
@@ -16,6 +16,6 @@ public class FixedTimeCheckIn
     }
 
     public void Reset() {
-        lastCheckIn = System.DateTime.UtcNow;
+        lastCheckIn = DateTime.UtcNow;
     }
 }

@@ -15,10 +15,10 @@ public class ListElement : MonoBehaviour
 	public new string name;
 	public int rank;
 	public bool useRankID;
-	public TMPro.TMP_Text frontLabel;
-    public TMPro.TMP_Text backLabel;
-	public TMPro.TMP_Text frontRank;
-    public TMPro.TMP_Text backRank;
+	public TMP_Text frontLabel;
+    public TMP_Text backLabel;
+	public TMP_Text frontRank;
+    public TMP_Text backRank;
 	public RectTransform arrowParent;
     public TMP_Text effectLabel;
     public TMP_Text arrowReadout;

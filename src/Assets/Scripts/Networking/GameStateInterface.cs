@@ -912,7 +912,7 @@ public class GameStateInterface : NetworkBehaviour
         if (total == 0) { total = 1; }
         for (int i = 0; i < a.Length; i++)
         {
-            f[i] = (float)a[i] / total;
+            f[i] = a[i] / total;
         }
         return f;
     }

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 public class PageQueue : ScriptableObject
 {
 	public SessionSettings settings;
-	public System.Collections.Generic.List<Question> questions;
-	public System.Collections.Generic.List<int> rounds;
-	public System.Collections.Generic.List<bool> ready;
+	public List<Question> questions;
+	public List<int> rounds;
+	public List<bool> ready;
 
 	public PageQueue(SessionSettings sessionSettings)
 	{
@@ -19,9 +19,9 @@ public class PageQueue : ScriptableObject
 
 	private void ResetQueue()
 	{
-		questions = new System.Collections.Generic.List<Question>();
-		rounds = new System.Collections.Generic.List<int>();
-		ready = new System.Collections.Generic.List<bool>();
+		questions = new List<Question>();
+		rounds = new List<int>();
+		ready = new List<bool>();
 	}
 
 	private void CreateQuestionIterationQueue(SessionSettings settings)

@@ -9,13 +9,13 @@ public class FlipChartController : MonoBehaviour
 {
     [Header("Object References")]
     public Question currentQuestion;
-    System.Collections.Generic.List<string> userResponsesToLastRound;
-    System.Collections.Generic.List<string> newPageOrder;
+    List<string> userResponsesToLastRound;
+    List<string> newPageOrder;
     int newPageOrderPage = -1;
     [SerializeField]
     private int currentPage = -1;
 
-    System.Collections.Generic.List<System.Collections.Generic.List<string>> lastResponsesToQuestions = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
+    List<List<string>> lastResponsesToQuestions = new List<List<string>>();
 
 
 
@@ -577,7 +577,7 @@ public class FlipChartController : MonoBehaviour
     {
         animator.SetTrigger("Show Group Ranking");
         AnimateRoundTransition();
-        instructionController.SetPolledInstructions2((int)(groupCursor.trajectoryQueue.trajectory.Count - 2) / 8, flipsAvailable);
+        instructionController.SetPolledInstructions2((groupCursor.trajectoryQueue.trajectory.Count - 2) / 8, flipsAvailable);
         
     }
 
