@@ -99,7 +99,7 @@ public class ModeratorController : MonoBehaviour
 
         if (gameState.sessionID.Length > 0)
         {
-            secondsOnline = (int)((System.DateTime.Now.ToFileTimeUtc() - long.Parse(gameState.sessionID)) / (10000000));
+            secondsOnline = (int)((System.DateTime.Now.ToFileTimeUtc() - long.Parse(gameState.sessionID)) / System.TimeSpan.TicksPerSecond);
         }
 
         subheader.text = $"Session {gameState.sessionID.Substring(System.Math.Max(0, gameState.sessionID.Length - 4))} | Seconds Online: {secondsOnline} | Users Online: {gameState.numUsers - 1}";

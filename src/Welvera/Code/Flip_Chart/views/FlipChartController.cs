@@ -310,7 +310,7 @@ public class FlipChartController : MonoBehaviour
 
 
         //automatically move on to the next page if there is no followup question
-        if ((int)gameState.sessionSettings.followUpQuestion == 0)
+        if (gameState.sessionSettings.followUpQuestion == FollowUpQuestionType.none)
         {
             animator.SetBool("Show Confidence Question", false);
             FinishQuestion();
@@ -666,8 +666,8 @@ public class FlipChartController : MonoBehaviour
         else 
         {
             //setup animation
-            int LastRound = gameState.FindLastInstanceOfQuestion(pageID);
-            return gameState.pageRankings[LastRound];
+            int lastPageOfSameQuestion = gameState.FindLastInstanceOfQuestion(pageID);
+            return gameState.pageRankings[lastPageOfSameQuestion];
             
         }
     }
